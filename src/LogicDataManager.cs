@@ -3,7 +3,7 @@ using System.Collections;
 
 using UnityEngine;
 
-using SuperAwesome.Library;
+using PelbeLor.Library;
 using DCCore.Logic;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using UnityEngine.Assertions;
 
 /// <summary>
 /// Plays the logo fade on the title screen. m_imageAlpha is a cover image whose alpha is lowered to

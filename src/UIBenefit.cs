@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DCCore.Logic;
-using SuperAwesome.Library;
+using PelbeLor.Library;
 
 public class UIBenefit : MonoBehaviour
 {	

@@ -26,6 +26,7 @@ public class UserBuffBag
 
     public void RemoveBuff(BuffInfo buff)
     {
+        BuffList.Remove(buff);
     }
 
     public void Clear()

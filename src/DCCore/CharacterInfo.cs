@@ -1,0 +1,8 @@
+namespace DCCore
+{
+    public class CharacterInfo
+    {
+        public ulong characterId;
+        public int dataId;
+    }
+}

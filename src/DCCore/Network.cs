@@ -1,0 +1,6 @@
+namespace DCCore.Network
+{
+    public class BuffInfo
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static scene: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts from an empty scene.</summary>
+public abstract class Scene
+{
+    protected Scene()
+    {
+        Host.Clear();
+    }
+
+    protected static void Frames(int count, float deltaTime = 0.25f)
+    {
+        for (int i = 0; i < count; i++)
+            Host.RunFrame(deltaTime);
+    }
+
+    /// <summary>Sets a serialized field, as a scene file does before Awake.</summary>
+    protected static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+    }
+
+    protected static T Make<T>(string name) where T : Component
+    {
+        return new GameObject(name).AddComponent<T>();
+    }
+}
