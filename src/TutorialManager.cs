@@ -26,6 +26,7 @@ public class TutorialManager : TMonoSingleton<TutorialManager> {
 
 	public override void Destroy()
 	{
+		UIManager.UIDisplayedEvent -= UIOpenTutorialEvent;
 		Destroy(m_tutorialCanvas);
 	}
 

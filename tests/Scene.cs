@@ -1,4 +1,5 @@
 using System.Reflection;
+using PelbeLor.Library;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,16 @@ public abstract class Scene
     protected static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+    }
+
+    /// <summary>The tables the title screen loads before the main scene.</summary>
+    protected static LogicDataManager LoadTables()
+    {
+        LogicDataManager manager = TMonoSingleton<LogicDataManager>.Instance;
+        manager.StartCoroutine(manager.LoadLogicDataRoutine((int current, int total) => { }));
+        Frames(47);
+        manager.LoadGlobalValueLogicData();
+        return manager;
     }
 
     protected static T Make<T>(string name) where T : Component

@@ -1,0 +1,22 @@
+// Stand-in for the Unity engine (a host program that cannot run here; not this product's code):
+// built-in components with no device behind them. They hold, or record, what they are asked.
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public int cullingMask = -1;
+
+        /// <summary>The enabled cameras of live objects.</summary>
+        public static Camera[] allCameras
+        {
+            get { return Host.s_objects.Where((GameObject o) => o.isLive).SelectMany((GameObject o) => o.m_components.OfType<Camera>()).Where((Camera c) => c.enabled).ToArray(); }
+        }
+    }
+
+    public class Canvas : Behaviour
+    {
+        public Camera worldCamera;
+    }
+}
