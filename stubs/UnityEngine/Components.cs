@@ -1,9 +1,26 @@
 // Stand-in for the Unity engine (a host program that cannot run here; not this product's code):
 // built-in components with no device behind them. They hold, or record, what they are asked.
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
+    public class Animator : Behaviour
+    {
+        /// <summary>The states it was asked to play, in order.</summary>
+        public readonly List<string> playedStates = new List<string>();
+
+        public void Play(string stateName)
+        {
+            playedStates.Add(stateName);
+        }
+
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            playedStates.Add(stateName);
+        }
+    }
+
     public class Camera : Behaviour
     {
         public int cullingMask = -1;

@@ -18,4 +18,8 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
     }
+
+    public class Button : MonoBehaviour
+    {
+    }
 }
