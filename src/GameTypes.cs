@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using PelbeLor.Library;
 
 /// <summary>Main-flow tutorials follow each other by id; kPvP is the PvP one.</summary>
 public enum TutorialType
@@ -29,6 +30,20 @@ public enum SceneType
 public enum SceneTransitionAnimationType
 {
     kCharacterLoading,
+}
+
+public enum LobbyAudioClipType
+{
+    bt_smallButton,
+}
+
+public static class DCAudioClipBox
+{
+    /// <summary>The clip Sounds/ + the type's name.</summary>
+    public static AudioClip GetAudioClip(LobbyAudioClipType type)
+    {
+        return TMonoSingleton<ResourceManager>.Instance.Load<AudioClip>("Sounds/" + type);
+    }
 }
 
 public class PopupViewDelegate

@@ -15,6 +15,11 @@ public class PopupController : MonoBehaviour
         display(message, popupDelegate);
     }
 
+    public void DisplayBattleComicsCouponPopup(string coupon)
+    {
+        display(coupon, null);
+    }
+
     /// <summary>The buttons' handler.</summary>
     public void OnClickButton(int buttonIndex)
     {

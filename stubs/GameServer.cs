@@ -1,6 +1,9 @@
 // Stand-in for the game's server (a server that is not rebuilt here), answering in-process: it keeps
 // one player's tutorial states and answers the requests this part of the client sends.
+using System;
 using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
 using DCCore.Logic;
 using DCCore.Network;
 
@@ -46,8 +49,14 @@ public class GameServer
                 }
                 result = new TutorialSkipResult { clearTutorialInfos = infos };
                 return true;
+
+            case BattleComicsCouponRequest coupon:
+                // One code a device: the first twelve hex digits of its id's SHA-256.
+                byte[] hash = SHA256.HashData(Encoding.UTF8.GetBytes(coupon.deviceId));
+                result = new BattleComicsCouponResult { coupon = Convert.ToHexString(hash, 0, 6) };
+                return true;
         }
 
-        throw new System.NotSupportedException(request.GetType().Name);
+        throw new NotSupportedException(request.GetType().Name);
     }
 }

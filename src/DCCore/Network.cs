@@ -42,6 +42,16 @@ namespace DCCore.Network
         public uint tutorialId;
     }
 
+    public class BattleComicsCouponRequest
+    {
+        public string deviceId;
+    }
+
+    public class BattleComicsCouponResult
+    {
+        public string coupon;
+    }
+
     public class TutorialSkipRequest
     {
     }

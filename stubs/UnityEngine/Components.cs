@@ -21,6 +21,21 @@ namespace UnityEngine
         }
     }
 
+    public class AudioClip : Object
+    {
+    }
+
+    public class AudioSource : Behaviour
+    {
+        /// <summary>The clips it was asked to play, in order.</summary>
+        public readonly List<AudioClip> playedClips = new List<AudioClip>();
+
+        public void PlayOneShot(AudioClip clip)
+        {
+            playedClips.Add(clip);
+        }
+    }
+
     public class Camera : Behaviour
     {
         public int cullingMask = -1;

@@ -97,6 +97,12 @@ namespace UnityEngine
         }
     }
 
+    public static class SystemInfo
+    {
+        /// <summary>One id for this machine.</summary>
+        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
+    }
+
     public class TextAsset : Object
     {
         public TextAsset(string text)
@@ -127,6 +133,9 @@ namespace UnityEngine
                     prefab.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select((assembly) => assembly.GetType(line.Trim())).First((type) => type != null));
                 return prefab as T;
             }
+
+            if (typeof(T) == typeof(AudioClip))
+                return new AudioClip { name = Path.GetFileName(path) } as T;
 
             return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } as T;
         }
