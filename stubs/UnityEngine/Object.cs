@@ -188,6 +188,7 @@ namespace UnityEngine
         internal GameObject cloneTree(Dictionary<Object, Object> map)
         {
             GameObject clone = new GameObject(name, false);
+            clone.AddComponent(transform.GetType());
             clone.m_active = m_active;
             clone.layer = layer;
             clone.transform.copyValues(transform);
