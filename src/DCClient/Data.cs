@@ -1,5 +1,9 @@
 namespace DCClient.Data
 {
+    public class ClientMonsterCard
+    {
+    }
+
     public class ClientCharacter
     {
         public ClientCharacter(ulong characterId, int dataId)

@@ -33,6 +33,16 @@ namespace DCCore.Logic
         kEnable = 1,
     }
 
+    public enum ExploreTimeType
+    {
+        kBasedOnRealTime = 1,
+    }
+
+    public enum ExploreState
+    {
+        kInProgress = 1,
+    }
+
     public class StringBagStorage
     {
         private readonly Dictionary<string, string> m_strings;
