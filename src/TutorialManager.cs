@@ -244,6 +244,7 @@ public class TutorialManager : TMonoSingleton<TutorialManager> {
 			info.state = (uint)TutorialState.kStart;
 
 			TMonoSingleton<UserManager>.Instance.TutorialInfos.Add(info);
+			m_currentTutorial = m_tempRequestStartTutorial;
 			StartTutorial(m_tempRequestStartTutorial);
 
 			m_tempRequestStartTutorial = TutorialType.kInvalid;

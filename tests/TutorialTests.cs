@@ -97,6 +97,9 @@ public class TutorialTests : Scene
 
         AssertOnCanvas(TutorialType.kStageStart);
         Assert.Equal((uint)TutorialState.kStart, Infos.Single().state);
+
+        Tutorials.RequestTutorialResult();
+        Assert.Equal((uint)TutorialState.kEnd, Infos.Single().state);
     }
 
     [Fact]
