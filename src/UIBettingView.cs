@@ -79,6 +79,7 @@ public class UIBettingView : MonoBehaviour
         // animations.
         yield return new WaitForSeconds(1.0f);
         enableAllBettingCardButtonEvent(true);        
+        enableDescriptionText(true);
     }
 
     private void enableDescriptionText(bool enable)

@@ -90,9 +90,11 @@ public class BettingViewTests : Scene
         Assert.Equal(new[] { false, false, false }, Buttons());
         Frames(1);
         Assert.Equal(new[] { true, true, true }, Buttons());
+        Assert.True(m_description.enabled);
 
         m_cards[1].Selected();
         Assert.Equal(new[] { false, false, false }, Buttons());
+        Assert.False(m_description.enabled);
         Assert.True(m_doneButton.activeSelf);
         Assert.Equal("CardSelected", Field<Animator>(m_cards[1], "m_animator").playedStates.Last());
 
