@@ -286,7 +286,7 @@ public class TutorialManager : TMonoSingleton<TutorialManager> {
 		// The data key is taken modulo 1100, so a tutorial id of 1105 reads data entry 5.
 		TutorialData tutorialData = TMonoSingleton<LogicDataManager>.Instance.TutorialDataStorage.TutorialDataDict [(int)m_currentTutorial % 1100];
 		foreach (TutorialInfo tutorialInfo in TMonoSingleton<UserManager>.Instance.TutorialInfos) {
-            if ((long)tutorialInfo.tutorialId == (int)m_currentTutorial && tutorialInfo.state == (uint)TutorialState.kEnd)
+            if (tutorialInfo.tutorialId == (uint)m_currentTutorial && tutorialInfo.state == (uint)TutorialState.kEnd)
             {
                 return;
             }
@@ -316,11 +316,11 @@ public class TutorialManager : TMonoSingleton<TutorialManager> {
 			TutorialData tutorialData = TMonoSingleton<LogicDataManager>.Instance.TutorialDataStorage.TutorialDataDict[(int)type];
 			// Only the last two digits of ui_index pick the UI type. For example, 312 maps to
 			// UIType 12.
-			UIType tutorialUIType = (UIType)((int)tutorialData.ui_index % 100);
+			UIType tutorialUIType = (UIType)(tutorialData.ui_index % 100);
            
             // The first tutorial in enum order whose start condition is kOnFinish for this UI
             // wins. It is dropped if the player has already ended it.
-            if ((int)tutorialData.start == (int)TutorialClearState.kOnFinish && tutorialUIType == uiType)
+            if (tutorialData.start == (int)TutorialClearState.kOnFinish && tutorialUIType == uiType)
 			{
 				tutorialType = type;
 
@@ -383,7 +383,7 @@ public class TutorialManager : TMonoSingleton<TutorialManager> {
 
 		if ( TMonoSingleton<LogicDataManager>.Instance.TutorialDataStorage.TutorialDataDict.TryGetValue(dataId, out data) ){
 
-			if ((int)data.start == 0 &&
+			if (data.start == 0 &&
 				TMonoSingleton<UserManager>.Instance.Level >= data.player_level)
 			{
 				// Ids from 1001 up are offered only in the game scene. Lower ids are offered in
@@ -414,8 +414,8 @@ public class TutorialManager : TMonoSingleton<TutorialManager> {
 						return findInfo.tutorialId == pair.Key;
 					});
 
-					// Key 23 stops the whole search when PvP is off.
-					if (pair.Key == 23 && !isEnable_PVP)
+					// The PvP tutorial's key stops the whole search when PvP is off.
+					if (pair.Key == (int)TutorialType.kPvP && !isEnable_PVP)
 					{
 						return TutorialType.kInvalid;
 					}
@@ -434,9 +434,7 @@ public class TutorialManager : TMonoSingleton<TutorialManager> {
 
     public void UIOpenTutorialEvent( UIType type )
     {
-        TutorialType tutorialType = TutorialType.kInvalid;
-
-        tutorialType = CheckUIOpenTutorial(type);
+        TutorialType tutorialType = CheckUIOpenTutorial(type);
 
         if( tutorialType == TutorialType.kInvalid )
         {
