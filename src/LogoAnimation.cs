@@ -68,9 +68,9 @@ public class LogoAnimation : MonoBehaviour
     {
         Color color = m_imageAlpha.color;
 
-        // Despite the name this is a rate in alpha per second. For example, a duration of 0.5
-        // gives 2 per second, so a fade from 1 to 0 takes about 0.5 s.
-        float duration = 1.0f / m_fadeInOutDuration;
+        // Alpha per second. For example, a duration of 0.5 gives 2 per second, so a fade from 1
+        // to 0 takes about 0.5 s.
+        float fadeSpeed = 1.0f / m_fadeInOutDuration;
 
         // Fade out color
         while (color.a > 0.0f)
@@ -80,7 +80,7 @@ public class LogoAnimation : MonoBehaviour
 
             // The last step usually overshoots below 0, which is why alpha is forced to 0 after
             // the loop.
-            color.a -= (Time.deltaTime * duration);
+            color.a -= (Time.deltaTime * fadeSpeed);
 
             m_imageAlpha.color = color;
         }
@@ -97,15 +97,15 @@ public class LogoAnimation : MonoBehaviour
         // Same rate as the reveal, so covering the logo again takes just as long.
         Color color = m_imageAlpha.color;
 
-        float duration = 1.0f / m_fadeInOutDuration;
+        float fadeSpeed = 1.0f / m_fadeInOutDuration;
 
-        // Fade out color
+        // Fade in color
         while (color.a < 1.0f)
         {
             yield return null;
             
             // Overshoot above 1 is clamped after the loop.
-            color.a += (Time.deltaTime * duration);
+            color.a += (Time.deltaTime * fadeSpeed);
 
             m_imageAlpha.color = color;
         }
