@@ -25,12 +25,12 @@ public class VerticalReuseScrollView : AbstractReuseScrollViewHelper
 
     protected override void SetContentSize( float size )
     {
-        Vector2 contentSiz = ContentRect.sizeDelta;
-        contentSiz.y = size;
+        Vector2 contentSize = ContentRect.sizeDelta;
+        contentSize.y = size;
 
         // A size of zero or less is applied only if it still reaches m_baseContentSize.
-        if( contentSiz.y >= m_baseContentSize || size > 0.0f)
-            ContentRect.sizeDelta = contentSiz;
+        if( contentSize.y >= m_baseContentSize || size > 0.0f)
+            ContentRect.sizeDelta = contentSize;
     }
     protected override void SetContentPos( float pos )
     {
